@@ -71,7 +71,7 @@ namespace Assets.Logic.InSceneSingletons
         /// Takes the next source in turn whether or not it is still playing, cutting off the oldest
         /// sound when all four are busy.
         /// </summary>
-        public void PlayLowPrioritySound(SoundType eSound, float pitch)
+        public void PlayLowPrioritySound(SoundType eSound, float pitch = 1.0f)
         {
             oLowPrioritySoundPlayers[LastLowPriorityAudioSourceUsed].clip = SoundsList[Convert.ToInt32(eSound)];
             oLowPrioritySoundPlayers[LastLowPriorityAudioSourceUsed].pitch = pitch;
@@ -102,7 +102,7 @@ namespace Assets.Logic.InSceneSingletons
         /// Prefers the next source in turn; if busy, uses the first idle one; if none is idle,
         /// falls back to the low priority pool, where delay is ignored.
         /// </summary>
-        public void PlayHighPrioritySound(SoundType eSound, float delay, float pitch)
+        public void PlayHighPrioritySound(SoundType eSound, float delay = 0.0f, float pitch = 1.0f)
         {
             int iSpareSource = -1;
             if (oHighPrioritySoundPlayers[LastHighPriorityAudioSourceUsed].isPlaying == false)
