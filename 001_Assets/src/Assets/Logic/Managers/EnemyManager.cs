@@ -415,12 +415,10 @@ namespace Assets.Logic.Managers {
       if (oEnemy.v2Position.y > oEnemy.v2NewPosition.y) { //If you've gone to far slid him, should be won't be moving long so this works
         oEnemy.v2Position.y = (int)oEnemy.v2NewPosition.y;
       }
-      // Slow and fast sharks also use the normal shark's random decision here;
-      // EnemySlowDecideWhatToDo and EnemyFastDecideWhatToDo are never called from these paths.
       UpdateEnemyPositionByPixels(oEnemy);
       EnemySlowAnimateMoving(oEnemy);
       if (oEnemy.v2Position.y >= oEnemy.v2NewPosition.y) {
-        EnemyNormalDecideWhatToDo(oEnemy);
+        EnemySlowDecideWhatToDo(oEnemy);
       }
     }
     private void EnemySlowStateMoveEast(EnemyObject oEnemy) {
@@ -431,7 +429,7 @@ namespace Assets.Logic.Managers {
       UpdateEnemyPositionByPixels(oEnemy);
       EnemySlowAnimateMoving(oEnemy);
       if (oEnemy.v2Position.x >= oEnemy.v2NewPosition.x) {
-        EnemyNormalDecideWhatToDo(oEnemy);
+        EnemySlowDecideWhatToDo(oEnemy);
       }
     }
     private void EnemySlowStateMoveSouth(EnemyObject oEnemy) {
@@ -442,7 +440,7 @@ namespace Assets.Logic.Managers {
       UpdateEnemyPositionByPixels(oEnemy);
       EnemySlowAnimateMoving(oEnemy);
       if (oEnemy.v2Position.y <= oEnemy.v2NewPosition.y) {
-        EnemyNormalDecideWhatToDo(oEnemy);
+        EnemySlowDecideWhatToDo(oEnemy);
       }
     }
     private void EnemySlowStateMoveWest(EnemyObject oEnemy) {
@@ -453,7 +451,7 @@ namespace Assets.Logic.Managers {
       UpdateEnemyPositionByPixels(oEnemy);
       EnemySlowAnimateMoving(oEnemy);
       if (oEnemy.v2Position.x <= oEnemy.v2NewPosition.x) {
-        EnemyNormalDecideWhatToDo(oEnemy);
+        EnemySlowDecideWhatToDo(oEnemy);
       }
     }
     /* -----------------------------------------------------------
@@ -467,7 +465,7 @@ namespace Assets.Logic.Managers {
       UpdateEnemyPositionByPixels(oEnemy);
       EnemyFastAnimateMoving(oEnemy);
       if (oEnemy.v2Position.y >= oEnemy.v2NewPosition.y) {
-        EnemyNormalDecideWhatToDo(oEnemy);
+        EnemyFastDecideWhatToDo(oEnemy);
       }
     }
     private void EnemyFastStateMoveEast(EnemyObject oEnemy) {
@@ -478,7 +476,7 @@ namespace Assets.Logic.Managers {
       UpdateEnemyPositionByPixels(oEnemy);
       EnemyFastAnimateMoving(oEnemy);
       if (oEnemy.v2Position.x >= oEnemy.v2NewPosition.x) {
-        EnemyNormalDecideWhatToDo(oEnemy);
+        EnemyFastDecideWhatToDo(oEnemy);
       }
     }
     private void EnemyFastStateMoveSouth(EnemyObject oEnemy) {
@@ -489,7 +487,7 @@ namespace Assets.Logic.Managers {
       UpdateEnemyPositionByPixels(oEnemy);
       EnemyFastAnimateMoving(oEnemy);
       if (oEnemy.v2Position.y <= oEnemy.v2NewPosition.y) {
-        EnemyNormalDecideWhatToDo(oEnemy);
+        EnemyFastDecideWhatToDo(oEnemy);
       }
     }
     private void EnemyFastStateMoveWest(EnemyObject oEnemy) {
@@ -500,7 +498,7 @@ namespace Assets.Logic.Managers {
       UpdateEnemyPositionByPixels(oEnemy);
       EnemyFastAnimateMoving(oEnemy);
       if (oEnemy.v2Position.x <= oEnemy.v2NewPosition.x) {
-        EnemyNormalDecideWhatToDo(oEnemy);
+        EnemyFastDecideWhatToDo(oEnemy);
       }
     }
 

@@ -239,6 +239,7 @@ namespace Assets.Logic.Managers
 			}
 			
 			goPausedIndicator = oWQM.GetGameObject("pausedIndicator");
+			goPausedIndicator.SetActive(false);
 			
 			HintColorBlack.r = 0f;
 			HintColorBlack.g = 0f;
@@ -426,9 +427,7 @@ namespace Assets.Logic.Managers
 		// ==============================================================
 		private void UpdateReserveLivesDisplay()
 		{
-			// The last indicator is never shown, so the display holds one fewer life than there
-			// are indicators.
-			for(int i = 0; i < olReserveLifeIndicators.Count-1; ++i)
+			for(int i = 0; i < olReserveLifeIndicators.Count; ++i)
 			{
 				int lifeOffset = i + 1;
 				

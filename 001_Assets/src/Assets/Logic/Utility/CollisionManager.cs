@@ -113,9 +113,8 @@ namespace Assets.Logic.Utility
 
             for (int i = 0; i < oEnemySpawnerObjList.Count; i++)
             {
-                // Only Inactive spawners are skipped here; a spawner in its Death state still
-                // deals contact damage, unlike in PlayerProjectilesHitEnemySpawner.
-                if (oEnemySpawnerObjList[i].eState != EnemySpawnerStateType.Inactive)
+                // Inactive and dying spawners are skipped, as in PlayerProjectilesHitEnemySpawner.
+                if (oEnemySpawnerObjList[i].eState != EnemySpawnerStateType.Inactive && oEnemySpawnerObjList[i].eState != EnemySpawnerStateType.Death)
                 {
                     if (BoxColl(v2PlayerPos, v2PlayerSize, oEnemySpawnerObjList[i].v2Position, oEnemySpawnerObjList[i].v2Size))
                     {
