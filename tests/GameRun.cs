@@ -39,6 +39,16 @@ public class GameRun
         get { return Configuration.SingleInstance; }
     }
 
+    /// <summary>
+    /// No spawners on any level, so only the enemies a test creates are in play.
+    /// </summary>
+    public void WithoutSpawners()
+    {
+        Array.Clear(Config.EnemySpawnersNormalPerLevel);
+        Array.Clear(Config.EnemySpawnersSlowPerLevel);
+        Array.Clear(Config.EnemySpawnersFastPerLevel);
+    }
+
     public void Frames(int count, params KeyCode[] keys)
     {
         for (int i = 0; i < count; i++)
