@@ -5,6 +5,7 @@
 // game's start class.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Assets.Logic.InSceneSingletons;
 
@@ -45,9 +46,9 @@ public static class PlaceholderScene
         AddChildren(enemies, "EnemyFast", 3, "EnemyFast");
         AddChildren(enemies, "EnemyLevelGuardian", 1, "EnemyLevelGuardian");
         GameObject spawners = Add(root, "EnemySpawners", false);
-        AddChildren(spawners, "EnemySpawnerNormal", Max(config.EnemySpawnersNormalPerLevel), "EnemySpawnerNormal");
-        AddChildren(spawners, "EnemySpawnerSlow", Max(config.EnemySpawnersSlowPerLevel), "EnemySpawnerSlow");
-        AddChildren(spawners, "EnemySpawnerFast", Max(config.EnemySpawnersFastPerLevel), "EnemySpawnerFast");
+        AddChildren(spawners, "EnemySpawnerNormal", config.EnemySpawnersNormalPerLevel.Max(), "EnemySpawnerNormal");
+        AddChildren(spawners, "EnemySpawnerSlow", config.EnemySpawnersSlowPerLevel.Max(), "EnemySpawnerSlow");
+        AddChildren(spawners, "EnemySpawnerFast", config.EnemySpawnersFastPerLevel.Max(), "EnemySpawnerFast");
         GameObject collectibles = Add(root, "Collectibles", false);
         foreach (string tag in new[] { "GoldPile", "Chalice", "Crown", "Necklace", "Key" })
         {
@@ -107,15 +108,5 @@ public static class PlaceholderScene
             sprites[i] = new Sprite { name = name + "[" + i + "]" };
         }
         return sprites;
-    }
-
-    private static int Max(int[] perLevel)
-    {
-        int max = 0;
-        foreach (int count in perLevel)
-        {
-            max = Math.Max(max, count);
-        }
-        return max;
     }
 }
