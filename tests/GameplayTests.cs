@@ -1,3 +1,4 @@
+using InControl;
 using UnityEngine;
 using Xunit;
 using Assets.Logic.Enums;
@@ -49,6 +50,13 @@ public class GameplayTests
         Assert.Equal(new Vector2(26, 53), run.Position("Player"));
         run.Frames(5, KeyCode.S);
         Assert.Equal(new Vector2(26, 53), run.Position("Player"));
+        // a pad's d-pad pushed up takes him back up
+        InputDevice pad = new InputDevice { DPadY = 1 };
+        InputManager.AttachDevice(pad);
+        run.Frames(2);
+        InputManager.DetachDevice(pad);
+        run.Frames(5);
+        Assert.Equal(new Vector2(26, 63), run.Position("Player"));
         // a cell off the map reads as the empty tile, which is no floor
         Assert.False(MapHelper.SingleInstance.CanMoveTo(new Vector2(14, 135)));
     }
@@ -81,6 +89,20 @@ public class GameplayTests
         Assert.True(run.Position("PlayerProjectile0").y < 53);
         run.Frames(10);
         Assert.Equal(2, run.Count("sound Gameplay_WallHitByMagic"));
+
+        // a long frame that cuts a burst short leaves no stretch on the next shot from the pool
+        run.Frames(30);
+        run.Frames(1, KeyCode.X);
+        for (int i = 0; i < 20 && run.Object("PlayerProjectile0").transform.localScale.x == 1; i++)
+        {
+            run.Frames(1);
+        }
+        EngineLoop.Step(0.25f, new KeyCode[0]);
+        Assert.False(run.Object("PlayerProjectile0").activeSelf);
+        run.Frames(30);
+        run.Frames(1, KeyCode.X);
+        Assert.Equal(4, run.Count("sound Gameplay_PlayerShoot"));
+        Assert.Equal(1, run.Object("PlayerProjectile0").transform.localScale.x);
     }
 
     [Fact]
@@ -233,6 +255,19 @@ public class GameplayTests
             // slow ones turn left, north; fast ones right, south
             Assert.Equal(type == EnemyType.slowtough, run.Position(name).y > Start.y);
         }
+    }
+
+    [Fact]
+    public void AnEnemyBornWhereOnlyTheLastOnesWayIsOpenStillSetsOff()
+    {
+        GameRun run = new GameRun();
+        run.WithoutSpawners();
+        run.StartGame();
+        // the alcove is open only to the east, the way the first one took
+        EnemyManager.SingleInstance.CreateEnemy(EnemyType.normal, Start);
+        EnemyManager.SingleInstance.CreateEnemy(EnemyType.normal, Start);
+        run.Frames(10);
+        Assert.True(run.Position("EnemyNormal1").x > Start.x);
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using InControl;
 using UnityEngine;
 using Xunit;
 
@@ -17,6 +18,16 @@ public class TitleTests
         run.Frames(1, KeyCode.DownArrow);
         Assert.Equal(14, run.Position("menucursor").y);
         Assert.Equal(2, run.Count("sound Title_CursorMove"));
+
+        // a pad's d-pad moves it the same way
+        run.Frames(1);
+        InputDevice pad = new InputDevice { DPadDown = true };
+        InputManager.AttachDevice(pad);
+        run.Frames(1);
+        InputManager.DetachDevice(pad);
+        Assert.Equal(0, run.Position("menucursor").y);
+        run.Frames(1);
+        run.Frames(1, KeyCode.UpArrow);
 
         // Learn opens over the title and closes again
         run.Frames(1);

@@ -73,6 +73,21 @@ public class WorldQueryManagerTests
     }
 
     [Fact]
+    public void ContainersAtTheSceneRootAreReadToo()
+    {
+        new GameRun();
+        WorldQueryManager wqm = WorldQueryManager.SingleInstance;
+        Child(new GameObject("RootEnemies"), "Shark", "EnemyNormal");
+        Child(new GameObject("RootDecor"), "Weed", "DecorPlant1");
+        Child(new GameObject("RootTreasure"), "Gold", "GoldPile");
+        Child(new GameObject("RootSpawners"), "Spawner", "EnemySpawnerFast");
+        Assert.Single(wqm.GetEnemyObjectsList("RootEnemies"));
+        Assert.Single(wqm.GetDecorativeObjectsList("RootDecor"));
+        Assert.Single(wqm.GetCollectibleObjectsList("RootTreasure"));
+        Assert.Single(wqm.GetEnemySpawnerObjectsList("RootSpawners"));
+    }
+
+    [Fact]
     public void AMissingContainerGivesAnEmptyList()
     {
         GameRun run = new GameRun();

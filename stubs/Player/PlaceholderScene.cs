@@ -1,8 +1,7 @@
 // Stand-in for the game's Unity scene (scenes are not written here): the objects the game looks up
-// by name, all under one root because WorldQueryManager reads each listed object's parent, each
-// with a blank placeholder sprite named after it or after its array index, and the scene's four
-// components: Configuration, AudioPlayer with one silent clip per SoundType, Sprites and the
-// game's start class.
+// by name, all under one root, which the host's dump walks, each with a blank placeholder sprite
+// named after it or after its array index, and the scene's four components: Configuration,
+// AudioPlayer with one silent clip per SoundType, Sprites and the game's start class.
 using System;
 using System.Collections.Generic;
 using System.Linq;

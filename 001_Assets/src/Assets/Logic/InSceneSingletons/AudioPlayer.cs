@@ -141,9 +141,15 @@ namespace Assets.Logic.InSceneSingletons
                     // it.
                     LastHighPriorityAudioSourceUsed = iSpareSource;
                     oHighPrioritySoundPlayers[LastHighPriorityAudioSourceUsed].clip = SoundsList[Convert.ToInt32(eSound)];
-                    // This path does not set pitch or delay, so the source keeps the pitch it last
-                    // used.
-                    oHighPrioritySoundPlayers[LastHighPriorityAudioSourceUsed].Play();
+                    oHighPrioritySoundPlayers[LastHighPriorityAudioSourceUsed].pitch = pitch;
+                    if (delay < 0.1f)
+                    {
+                        oHighPrioritySoundPlayers[LastHighPriorityAudioSourceUsed].Play();
+                    }
+                    else
+                    {
+                        oHighPrioritySoundPlayers[LastHighPriorityAudioSourceUsed].PlayDelayed(delay);
+                    }
                     LastHighPriorityAudioSourceUsed++;
                     if (LastHighPriorityAudioSourceUsed >= NUM_HP_AUDIO_SOURCES)
                     {

@@ -140,8 +140,7 @@ namespace Assets.Logic.Managers {
           eNewState = GetInitialState(olEnemies[iIndex].v2Position, eLastEnemyCreatedState);
         }
 
-        // If every other direction is blocked, GetInitialState gives up after 100 tries and
-        // returns Inactive, which is then passed to SetNewEnemyState.
+        // If every other direction is blocked, GetInitialState falls back to the excluded one.
         if (eNewState == eLastEnemyCreatedState) {
           eNewState = GetInitialState(olEnemies[iIndex].v2Position, eLastEnemyCreatedState);
         }
@@ -297,7 +296,8 @@ namespace Assets.Logic.Managers {
       //! flashCounter you should use, since that has the number of times it blinks black and white,
       //! I think the others are from a feature where a certain special weapon made the shark 
       //! invincibile
-      if (oEnemy.flashCounter > 0) {
+      // A phasing guardian counts its own colour toggles in flashCounter, so it is left alone then.
+      if (oEnemy.flashCounter > 0 && oEnemy.eState != EnemyStateType.PauseToPassThruWall) {
         // The counter steps once every tenth of a second; the colour alternates on even and odd
         // counts.
         oEnemy.invincibileTimer += 10 * Time.deltaTime;
@@ -570,8 +570,9 @@ namespace Assets.Logic.Managers {
           // move state is set up again from eLastState, and the halved velocity is applied after
           // it so SetNewEnemyState does not overwrite it.
           SetNewEnemyState(oEnemy, oEnemy.eLastState);
-          // SetNewEnemyState resets the colour to normal for move states, so the phasing colour
-          // has to be set again after it.
+          // The toggle count is cleared so no spawn flashing follows and overwrites the phasing
+          // colour, which SetNewEnemyState reset to normal for move states and is set again here.
+          oEnemy.flashCounter = 0;
           oEnemy.renderer.color = colorPhasing;
           // Halving happens after SetNewEnemyState resets velocity from v2BaseSpeed, so the
           // guardian crosses the wall at half speed until its next decision restores full speed.
@@ -841,7 +842,7 @@ namespace Assets.Logic.Managers {
 
       int Counter = 0;
       // The loop is capped at 100 tries so a cell with no open neighbour cannot hang the frame; in
-      // that case Inactive is returned and callers must cope with it.
+      // that case Inactive is returned, unless only the excluded move was open, which is then taken.
       while (eFinalState == EnemyStateType.Inactive && Counter < 100) {
         Counter += 1;
         //! get a random state to chose
@@ -883,6 +884,10 @@ namespace Assets.Logic.Managers {
             }
             break;
         }
+      }
+
+      if (eFinalState == EnemyStateType.Inactive && eDoNotAllowThisState != EnemyStateType.Inactive) {
+        eFinalState = GetInitialState(v2Position);
       }
 
       return eFinalState;

@@ -602,9 +602,9 @@ namespace Assets.Logic.Managers
                 return true;
 
             // controller
-            if (InputManager.ActiveDevice.DPadDown == true)
+            if (InputManager.ActiveDevice.DPadUp == true)
                 return true;
-            if (InputManager.ActiveDevice.DPadY < 0)
+            if (InputManager.ActiveDevice.DPadY > 0)
                 return true;
             if (InputManager.ActiveDevice.LeftStickUp == true)
                 return true;
@@ -621,9 +621,9 @@ namespace Assets.Logic.Managers
                 return true;
 
             // controller
-            if (InputManager.ActiveDevice.DPadUp == true)
+            if (InputManager.ActiveDevice.DPadDown == true)
                 return true;
-            if (InputManager.ActiveDevice.DPadY > 0)
+            if (InputManager.ActiveDevice.DPadY < 0)
                 return true;
             if (InputManager.ActiveDevice.LeftStickDown == true)
                 return true;

@@ -114,6 +114,10 @@ namespace Assets.Logic.Managers
 			// Size is fixed at 4 by 4 for every launch, whatever the type.
 			olPlayerProjectiles[index].v2Size.x = 4;
 			olPlayerProjectiles[index].v2Size.y = 4;
+			// Scale is reset too, since a burst cut short can leave the pooled shot stretched.
+			olPlayerProjectiles[index].v2Scale.x = 1.0f;
+			olPlayerProjectiles[index].v2Scale.y = 1.0f;
+			olPlayerProjectiles[index].transform.localScale = olPlayerProjectiles[index].v2Scale;
 
 			olPlayerProjectiles[index].eState = ProjectileStateType.Moving;
 

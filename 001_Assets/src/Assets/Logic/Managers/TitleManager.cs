@@ -400,13 +400,13 @@ namespace Assets.Logic.Managers
 				return true;
 			}
 
-			// DPad Down
-			if (InputManager.ActiveDevice.DPadDown) {
+			// DPad Up
+			if (InputManager.ActiveDevice.DPadUp) {
 				return true;
 			}
 
 			// DPad Y
-			if (InputManager.ActiveDevice.DPadY < 0.0f) {
+			if (InputManager.ActiveDevice.DPadY > 0.0f) {
 				return true;
 			}
 
@@ -431,13 +431,13 @@ namespace Assets.Logic.Managers
 				return true;
 			}
 
-			// DPad Up
-			if (InputManager.ActiveDevice.DPadUp) {
+			// DPad Down
+			if (InputManager.ActiveDevice.DPadDown) {
 				return true;
 			}
 
 			// DPad Y
-			if (InputManager.ActiveDevice.DPadY > 0.0f) {
+			if (InputManager.ActiveDevice.DPadY < 0.0f) {
 				return true;
 			}
 

@@ -128,7 +128,7 @@ namespace Assets.Logic.Utility
                 // GetComponentsInChildren(true) also returns the container's own transform and
                 // inactive descendants. Objects tagged container, in any letter case, are skipped,
                 // and only an active parent lets a child through.
-                if (child.transform.parent.gameObject.activeSelf == true &&
+                if (child.transform.parent != null && child.transform.parent.gameObject.activeSelf == true &&
                     child.tag.ToLower() != "container") // add the child layer objects to the list
                 {
                     EnemyObject o = new EnemyObject();
@@ -321,7 +321,7 @@ namespace Assets.Logic.Utility
             {
                 // Same filter as for enemies: the parent must be active, and container tags are
                 // skipped.
-                if (child.transform.parent.gameObject.activeSelf == true &&
+                if (child.transform.parent != null && child.transform.parent.gameObject.activeSelf == true &&
                     child.tag.ToLower() != "container") // add the child layer objects to the list
                 {
                     DecorativeObject o = new DecorativeObject();
@@ -468,7 +468,7 @@ namespace Assets.Logic.Utility
             // Get reference to all collectibles nested within the container
             foreach (Transform child in Container.GetComponentsInChildren<Transform>(true))
             {
-                if (child.transform.parent.gameObject.activeSelf == true &&
+                if (child.transform.parent != null && child.transform.parent.gameObject.activeSelf == true &&
                     child.tag.ToLower() != "container") // add the child layer objects to the list
                 {
                     CollectibleObject o = new CollectibleObject();
@@ -519,7 +519,7 @@ namespace Assets.Logic.Utility
                 // Get reference to all enemy spawners nested within the spawner container
             foreach (Transform child in Container.GetComponentsInChildren<Transform>(true))
             {
-                if (child.transform.parent.gameObject.activeSelf == true &&
+                if (child.transform.parent != null && child.transform.parent.gameObject.activeSelf == true &&
                     child.tag.ToLower() != "container") // add the child layer objects to the list
                 {
                     EnemySpawnerObject o = new EnemySpawnerObject();
