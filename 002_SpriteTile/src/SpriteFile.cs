@@ -93,7 +93,7 @@ public class SpriteFile{
 			AddInt(bytes, tGroups.Count);
 			for(int i = 0; i < tGroups.Count; i++){
 				AddBool(bytes, tGroups[i].active);
-				int tPermutations = (int)tGroups[i].tileNumbers.Count;
+				int tPermutations = tGroups[i].tileNumbers.Count;
 				AddInt(bytes, tPermutations);
 				for(int j = 0; j < tPermutations; j++){
 					TileInfo[] tInfo = tGroups[i].tileNumbers[j];
@@ -281,7 +281,7 @@ public class SpriteFile{
 	static void AddString(List<byte> bytes, string s){
 		byte[] nameData = Encoding.Unicode.GetBytes(s);
 
-		bytes.AddRange(BitConverter.GetBytes((int)nameData.Length));
+		bytes.AddRange(BitConverter.GetBytes(nameData.Length));
 		bytes.AddRange(nameData);
 	}
 

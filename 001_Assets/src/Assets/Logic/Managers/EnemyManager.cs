@@ -222,7 +222,7 @@ namespace Assets.Logic.Managers {
       oConfig = Configuration.SingleInstance;
       oSprites = Sprites.SingleInstance;
       oWQM = WorldQueryManager.SingleInstance;
-      oParticleManager = ParticleManager.SingleInstance; ;
+      oParticleManager = ParticleManager.SingleInstance;
       oProjectileManager = ProjectileManager.SingleInstance;
       oHUDManager = HUDManager.SingleInstance;
       oDecorativeManager = DecorativeManager.SingleInstance;
@@ -682,28 +682,28 @@ namespace Assets.Logic.Managers {
     private void EnemyUpdateNormalImage(EnemyObject oEnemy) {
       // The sprite is only changed while the renderer is enabled; the frame counter still advances
       // while it is disabled.
-      if (((Renderer)oEnemy.renderer).enabled) {
+      if (oEnemy.renderer.enabled) {
         oEnemy.renderer.sprite = oSprites.EnemyNormal[(int)oEnemy.frame];
       }
     }
 
     //This is the function called Above in EnemySlowAnimateMoving to assign animation frames
     private void EnemyUpdateSlowImage(EnemyObject oEnemy) {
-      if (((Renderer)oEnemy.renderer).enabled) {
+      if (oEnemy.renderer.enabled) {
         oEnemy.renderer.sprite = oSprites.EnemySlow[(int)oEnemy.frame];
       }
     }
 
     //This is the function called Above in EnemyFastAnimateMoving to assign animation frames
     private void EnemyUpdateFastImage(EnemyObject oEnemy) {
-      if (((Renderer)oEnemy.renderer).enabled) {
+      if (oEnemy.renderer.enabled) {
         oEnemy.renderer.sprite = oSprites.EnemyFast[(int)oEnemy.frame];
       }
     }
 
     //This is the function called Above in EnemyLevelGuardianAnimateMoving to assign animation frames
     private void EnemyUpdateLevelGuardianImage(EnemyObject oEnemy) {
-      if (((Renderer)oEnemy.renderer).enabled) {
+      if (oEnemy.renderer.enabled) {
         oEnemy.renderer.sprite = oSprites.EnemyLevelGuardian[(int)oEnemy.frame];
       }
     }

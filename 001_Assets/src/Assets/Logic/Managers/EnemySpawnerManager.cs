@@ -77,7 +77,7 @@ namespace Assets.Logic.Managers
 			oEnemyManager = EnemyManager.SingleInstance;
 			oMap = MapHelper.SingleInstance;
 			oHUDManager = HUDManager.SingleInstance;
-			oAudioPlayer = Assets.Logic.InSceneSingletons.AudioPlayer.singleInstance;
+			oAudioPlayer = AudioPlayer.singleInstance;
 			
 			// Every spawner starts hidden and Inactive so that only the ones placed by Reset show
 			// up.

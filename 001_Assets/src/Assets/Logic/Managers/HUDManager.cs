@@ -197,7 +197,7 @@ namespace Assets.Logic.Managers
 		{
 			oWQM = WorldQueryManager.SingleInstance;
 			oSprites = Sprites.SingleInstance;
-			oAudioPlayer = Assets.Logic.InSceneSingletons.AudioPlayer.singleInstance;
+			oAudioPlayer = AudioPlayer.singleInstance;
 			oLevelManager = LevelManager.SingleInstance;
 			oConfig = Configuration.SingleInstance;
 			

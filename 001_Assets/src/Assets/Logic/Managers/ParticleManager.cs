@@ -76,10 +76,9 @@ namespace Assets.Logic.Managers
                 return;
             }
 
-            Vector3 v3InitPos = new Vector3(v3InitialPosition.x, v3InitialPosition.y, v3InitialPosition.z);
             olParticles[iIndex].v3Velocity = v3Velocity;
             olParticles[iIndex].gameObject.SetActive(true);
-            olParticles[iIndex].transform.position = v3InitPos;
+            olParticles[iIndex].transform.position = v3InitialPosition;
             // Colour starts at white so the fade in StateParticleMoving can run blue, then green,
             // then red down to zero.
             olParticles[iIndex].color.r = 1;

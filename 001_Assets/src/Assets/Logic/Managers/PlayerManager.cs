@@ -236,7 +236,7 @@ namespace Assets.Logic.Managers
             // -1 means KEY
             if (item == -1)
             {
-                oAudioPlayer.PlayHighPrioritySound(Assets.Logic.InSceneSingletons.SoundType.Gameplay_PlayerCollectsKey, 0, 1);
+                oAudioPlayer.PlayHighPrioritySound(SoundType.Gameplay_PlayerCollectsKey, 0, 1);
                 UnlockExit();
             }
 
@@ -521,13 +521,13 @@ namespace Assets.Logic.Managers
                 case PlayerStateType.MovingNorth:
                     {
                         vel.x = 0;
-                        vel.y = Assets.Logic.InSceneSingletons.Configuration.SingleInstance.PlayerProjectileSpeed;
+                        vel.y = Configuration.SingleInstance.PlayerProjectileSpeed;
                     }
                     break;
 
                 case PlayerStateType.MovingEast:
                     {
-                        vel.x = Assets.Logic.InSceneSingletons.Configuration.SingleInstance.PlayerProjectileSpeed;
+                        vel.x = Configuration.SingleInstance.PlayerProjectileSpeed;
                         vel.y = 0;
                     }
                     break;
@@ -535,13 +535,13 @@ namespace Assets.Logic.Managers
                 case PlayerStateType.MovingSouth:
                     {
                         vel.x = 0;
-                        vel.y = -Assets.Logic.InSceneSingletons.Configuration.SingleInstance.PlayerProjectileSpeed;
+                        vel.y = -Configuration.SingleInstance.PlayerProjectileSpeed;
                     }
                     break;
 
                 case PlayerStateType.MovingWest:
                     {
-                        vel.x = -Assets.Logic.InSceneSingletons.Configuration.SingleInstance.PlayerProjectileSpeed;
+                        vel.x = -Configuration.SingleInstance.PlayerProjectileSpeed;
                         vel.y = 0;
                     }
                     break;
@@ -551,7 +551,7 @@ namespace Assets.Logic.Managers
             // hundredths of a second, so 25 gives 0.25 s.
             if (oProjectileManager.LaunchPlayerProjectile(oPlayer.eCurProjectileType, startPos, vel) == true)
             {
-                oPlayer.attackTimer = Assets.Logic.InSceneSingletons.Configuration.SingleInstance.PlayerShootingDelay / 100f;
+                oPlayer.attackTimer = Configuration.SingleInstance.PlayerShootingDelay / 100f;
             }
         }
 

@@ -168,10 +168,6 @@ namespace Assets.Logic.Managers
 		#region Update
 		public int Update()
 		{
-
-			// Always returns -1; the menu choice is read through GetSelectedOption.
-			int eResult = -1;
-
 			switch (eTitleState) {
 				case TitleStateType.MainScreen:
 					StateMain();
@@ -184,7 +180,8 @@ namespace Assets.Logic.Managers
 					break;
 			}
 
-			return eResult;
+			// Always returns -1; the menu choice is read through GetSelectedOption.
+			return -1;
 		}
 		#endregion
 

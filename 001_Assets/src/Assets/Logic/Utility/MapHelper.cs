@@ -294,7 +294,6 @@ namespace Assets.Logic.Utility
         /// </summary>
         public void LockExitDoor()
         {
-            Vector2 v2NearestDoorPosition = Vector2.zero;
             bool bExitDoorFound = false;
 
             // Only the first exit marker found, scanning rows then columns, is closed; both loops
@@ -351,8 +350,8 @@ namespace Assets.Logic.Utility
 
                         // The position returned is the tile's corner in level-local world units,
                         // not its center. Column 3, row 5 gives (36,50).
-                        v2NearestDoorPosition.x = (float)j * 12.0f;
-                        v2NearestDoorPosition.y = (float)i * 10.0f;
+                        v2NearestDoorPosition.x = j * 12.0f;
+                        v2NearestDoorPosition.y = i * 10.0f;
 
                         bExitDoorFound = true;
                         break;
