@@ -105,8 +105,8 @@ namespace Assets.Logic.Managers
 		{
 			// Always scans from row 0, so curLevel does not pick the rows; the map is expected to
 			// hold only the current level after MapHelper.Reset.
-			int lvState_ranges = 0 * oConfig.TileRowsPerLevel;
-			int range_end = lvState_ranges + oConfig.TileRowsPerLevel;
+			int startRow = 0;
+			int endRow = startRow + oConfig.TileRowsPerLevel;
 			
 			EnemySpawnerLocationIndex = 0;
 			
@@ -116,7 +116,7 @@ namespace Assets.Logic.Managers
 				aEnemySpawnerLocations[i].isAvailable = false;
 			}
 			
-			for(int tileRow = lvState_ranges; tileRow < range_end; ++tileRow)
+			for(int tileRow = startRow; tileRow < endRow; ++tileRow)
 			{
 				for(int tileCol = 0; tileCol < oConfig.TileColsPerLevel; ++tileCol)
 				{
@@ -149,11 +149,11 @@ namespace Assets.Logic.Managers
 		{
 			// The per-level spawn delay also seeds the stagger, e.g. delay 9 gives start counts 9,
 			// 6, 3, then wraps to 9.
-			int countOfEachEnemyType = oConfig.EnemySpawnDelayPerLevel[curLevel];
-			int countOfEachEnemyTypeCounter = countOfEachEnemyType;
+			int spawnDelay = oConfig.EnemySpawnDelayPerLevel[curLevel];
+			int startCycleCount = spawnDelay;
 			// Integer division, so a delay below 3 gives a step of 0 and every spawner gets the
 			// same start count.
-			int decrementCountOfEachEnemyTypeCounter = countOfEachEnemyTypeCounter / 3;
+			int startCycleCountStep = startCycleCount / 3;
 			int[] NumOfEnemySpawnersByType = new int[3];			
 			NumOfEnemySpawnersByType[(int)EnemySpawnerType.normal] = oConfig.EnemySpawnersNormalPerLevel[curLevel];
 			NumOfEnemySpawnersByType[(int)EnemySpawnerType.slowtough] = oConfig.EnemySpawnersSlowPerLevel[curLevel];
@@ -229,12 +229,12 @@ namespace Assets.Logic.Managers
 						SetNewState(olEnemySpawners[indexOfInactiveSpawner], EnemySpawnerStateType.WaitingToSpawn);
 						
 						// space out the times between when they start to spawn
-						olEnemySpawners[indexOfInactiveSpawner].animCycleCount = countOfEachEnemyTypeCounter;
+						olEnemySpawners[indexOfInactiveSpawner].animCycleCount = startCycleCount;
 						
-						countOfEachEnemyTypeCounter -= decrementCountOfEachEnemyTypeCounter;
-						if(countOfEachEnemyTypeCounter < 1)
+						startCycleCount -= startCycleCountStep;
+						if(startCycleCount < 1)
 						{
-							countOfEachEnemyTypeCounter = countOfEachEnemyType;
+							startCycleCount = spawnDelay;
 						}
 
 						// let the Unity engine know we are ok with this happening

@@ -130,7 +130,7 @@ namespace Assets.Logic.Managers
 		// ===============================================================
 		public void ReduceTimeRemaining(int amount)
 		{
-			int lastv = timeRemaining;
+			int previousTimeRemaining = timeRemaining;
 			
 			timeRemaining -= amount;
 			if(timeRemaining < 1)
@@ -146,7 +146,7 @@ namespace Assets.Logic.Managers
 				{
 					if(timeRemaining % 10 == 0)
 					{
-						if(lastv > timeRemaining)
+						if(previousTimeRemaining > timeRemaining)
 						{
 							oAudioPlayer.PlayHighPrioritySound(SoundType.Gameplay_TimerCountdownToGuardian,0f,1.0f);
 						}

@@ -567,9 +567,9 @@ namespace Assets.Logic.Managers
 
 			float xradius, yradius;
 
-			int result;
+			int leftIndex;
 
-			float til0 = olTreasures[0].angle;
+			float angle = olTreasures[0].angle;
 
 
 			// set centers
@@ -600,15 +600,15 @@ namespace Assets.Logic.Managers
 			// update positions
 			for (int i = 0; i < 4; ++i) {
 
-				// Pairs: result is the left object, result + 1 its mirror about the screen's
-				// middle.
-				result = i * 2;
+				// Pairs: leftIndex is the left object, leftIndex + 1 its mirror about the
+				// screen's middle.
+				leftIndex = i * 2;
 
 				// calculate point on circle
-				double til1 = til0 * 3.141592653589793 / 180.0;
+				double radians = angle * 3.141592653589793 / 180.0;
 
-				xradius = (float)Math.Cos(til1) * treasureRadius;
-				yradius = (float)Math.Sin(til1) * treasureRadius;
+				xradius = (float)Math.Cos(radians) * treasureRadius;
+				yradius = (float)Math.Sin(radians) * treasureRadius;
 
 
 				// stretch horizontal
@@ -616,31 +616,31 @@ namespace Assets.Logic.Managers
 
 
 				// set left side position
-				olTreasures[result].v2Position.x = center1.x + xradius;
-				olTreasures[result].v2Position.y = center1.y + yradius;
+				olTreasures[leftIndex].v2Position.x = center1.x + xradius;
+				olTreasures[leftIndex].v2Position.y = center1.y + yradius;
 
 				// quantize
-				intPos.x = (int)olTreasures[result].v2Position.x;
-				intPos.y = (int)olTreasures[result].v2Position.y;
+				intPos.x = (int)olTreasures[leftIndex].v2Position.x;
+				intPos.y = (int)olTreasures[leftIndex].v2Position.y;
 
 				// assign
-				olTreasures[result].transform.position = intPos;
+				olTreasures[leftIndex].transform.position = intPos;
 
 				// set right side position - inverse x
-				olTreasures[result + 1].v2Position.x = center2.x - xradius;
-				olTreasures[result + 1].v2Position.y = center2.y + yradius;
+				olTreasures[leftIndex + 1].v2Position.x = center2.x - xradius;
+				olTreasures[leftIndex + 1].v2Position.y = center2.y + yradius;
 
 				// quantize
-				intPos.x = (int)olTreasures[result + 1].v2Position.x;
-				intPos.y = (int)olTreasures[result + 1].v2Position.y;
+				intPos.x = (int)olTreasures[leftIndex + 1].v2Position.x;
+				intPos.y = (int)olTreasures[leftIndex + 1].v2Position.y;
 
 				// assign
-				olTreasures[result + 1].transform.position = intPos;
+				olTreasures[leftIndex + 1].transform.position = intPos;
 
 
 				// Each of the four pairs sits 90 degrees behind the previous one, spaced evenly
 				// round the path.
-				til0 -= 90.0f;
+				angle -= 90.0f;
 
 			}
 
