@@ -133,7 +133,7 @@ namespace Assets.Logic.Managers
 			// reset cursor
 			oCursor.eCurItem = MenuItemType.Start;
 			oCursor.v2Position.x = -38.0f;
-			oCursor.v2Position.y = menuItemPositions[0];
+			oCursor.v2Position.y = menuItemPositions[(int)MenuItemType.Start];
 			UpdateCursorPositionByPixels();
 
 			oCursor.moveTimer = 0;
@@ -320,11 +320,11 @@ namespace Assets.Logic.Managers
 				// play menu cursor move sound
 				oAudioPlayer.PlayHighPrioritySound(SoundType.Title_CursorMove);
 
-				// Moving up lowers the index and wraps from 0 to 3; down wraps from 3 to 0.
-				// Assumes Start through Quit are 0 to 3.
+				// Moving up lowers the index and wraps from Start to Quit; down wraps back to Start.
+				// Assumes Start through Quit are 0 to 3, the indices of menuItemPositions.
 				int newIndex = (int)oCursor.eCurItem - 1;
-				if (newIndex < 0) {
-					newIndex = 3;
+				if (newIndex < (int)MenuItemType.Start) {
+					newIndex = (int)MenuItemType.Quit;
 				}
 
 				oCursor.v2Position.y = menuItemPositions[newIndex];
@@ -340,8 +340,8 @@ namespace Assets.Logic.Managers
 				oAudioPlayer.PlayHighPrioritySound(SoundType.Title_CursorMove);
 
 				int newIndex = (int)oCursor.eCurItem + 1;
-				if (newIndex > 3) {
-					newIndex = 0;
+				if (newIndex > (int)MenuItemType.Quit) {
+					newIndex = (int)MenuItemType.Start;
 				}
 
 				oCursor.v2Position.y = menuItemPositions[newIndex];
@@ -605,7 +605,7 @@ namespace Assets.Logic.Managers
 				leftIndex = i * 2;
 
 				// calculate point on circle
-				double radians = angle * 3.141592653589793 / 180.0;
+				double radians = angle * Math.PI / 180.0;
 
 				xradius = (float)Math.Cos(radians) * treasureRadius;
 				yradius = (float)Math.Sin(radians) * treasureRadius;
