@@ -521,13 +521,13 @@ namespace Assets.Logic.Managers
                 case PlayerStateType.MovingNorth:
                     {
                         vel.x = 0;
-                        vel.y = Configuration.SingleInstance.PlayerProjectileSpeed;
+                        vel.y = oConfig.PlayerProjectileSpeed;
                     }
                     break;
 
                 case PlayerStateType.MovingEast:
                     {
-                        vel.x = Configuration.SingleInstance.PlayerProjectileSpeed;
+                        vel.x = oConfig.PlayerProjectileSpeed;
                         vel.y = 0;
                     }
                     break;
@@ -535,13 +535,13 @@ namespace Assets.Logic.Managers
                 case PlayerStateType.MovingSouth:
                     {
                         vel.x = 0;
-                        vel.y = -Configuration.SingleInstance.PlayerProjectileSpeed;
+                        vel.y = -oConfig.PlayerProjectileSpeed;
                     }
                     break;
 
                 case PlayerStateType.MovingWest:
                     {
-                        vel.x = -Configuration.SingleInstance.PlayerProjectileSpeed;
+                        vel.x = -oConfig.PlayerProjectileSpeed;
                         vel.y = 0;
                     }
                     break;
@@ -551,7 +551,7 @@ namespace Assets.Logic.Managers
             // hundredths of a second, so 25 gives 0.25 s.
             if (oProjectileManager.LaunchPlayerProjectile(oPlayer.eCurProjectileType, startPos, vel) == true)
             {
-                oPlayer.attackTimer = Configuration.SingleInstance.PlayerShootingDelay / 100f;
+                oPlayer.attackTimer = oConfig.PlayerShootingDelay / 100f;
             }
         }
 
